@@ -1,4 +1,3 @@
-using Unity.Jobs;
 using UnityEngine;
 
 public class EnemyDamage : MonoBehaviour
