@@ -53,6 +53,20 @@ public class GameTests
     }
 
     [Fact]
+    public void EnemiesFlyInFasterAndLeave()
+    {
+        Scenes.ship.SetActive(false);
+        Scenes.enemies.Add(enemyPrefab);
+        Engine.Run(0.6f);
+        Rigidbody2D enemy = Engine.objects.Select(obj => obj.GetComponent<Rigidbody2D>()).Single(body => body);
+        float velocity = enemy.velocity.x;
+        Engine.Run(1);
+        Assert.True(enemy.velocity.x < velocity - 1);
+        Engine.Run(5);
+        Assert.False(enemy.gameObject);
+    }
+
+    [Fact]
     public void FifteenHitsShootEnemiesDown()
     {
         Scenes.ship.SetActive(false);

@@ -19,6 +19,7 @@ public class EnemyMovement : MonoBehaviour
     void FixedUpdate()
     {
         speed += GameSpeed.singleton.GetSpeed() * Time.deltaTime;
+        rig.velocity = new Vector2(-1, 0) * speed;
 
         Rotate();
     }
