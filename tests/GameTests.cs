@@ -2,7 +2,7 @@ using System.Linq;
 using UnityEngine;
 using Xunit;
 
-// One class (the engine is static). The spawner has no prefab unless a test gives one back: nothing hangs on chance.
+// One class: the engine is static. The spawner gets no prefab unless a test gives one back.
 public class GameTests
 {
     GameObject enemyPrefab;
@@ -92,6 +92,7 @@ public class GameTests
         Engine.Run(1);
         Assert.False(Scenes.ship);
         Assert.InRange(Scenes.fade.color.a, 0.4f, 0.6f);
+        Assert.False(Scenes.menu.activeSelf);
         Engine.Run(1.1f);
         Assert.True(Scenes.menu.activeSelf);
     }
