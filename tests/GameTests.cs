@@ -2,7 +2,7 @@ using System.Linq;
 using UnityEngine;
 using Xunit;
 
-// One class: the engine is static. The spawner gets no prefab unless a test gives one back.
+// One class: the engine is static. No spawner prefab unless a test adds one.
 public class GameTests
 {
     GameObject enemyPrefab;

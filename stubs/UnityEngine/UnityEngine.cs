@@ -212,7 +212,7 @@ public struct Vector3
     public Vector3(float x, float y, float z) => (this.x, this.y, this.z) = (x, y, z);
 
     public float magnitude => (float)Math.Sqrt(x * x + y * y + z * z);
-    public Vector3 normalized => this * (1 / Math.Max(magnitude, 1e-9f));
+    public Vector3 normalized => this * (1 / magnitude);
     public static Vector3 operator +(Vector3 a, Vector3 b) => new(a.x + b.x, a.y + b.y, a.z + b.z);
     public static Vector3 operator *(Vector3 vector, float value) => new(vector.x * value, vector.y * value, vector.z * value);
 }
