@@ -8,10 +8,10 @@ public class EnemyDamage : MonoBehaviour
     private GameObject hitEffect;
     [SerializeField]
     private GameObject destroyEffect;
-    private AudioSource ad;
+    private AudioSource audioSource;
     void Start()
     {
-        ad = GetComponent<AudioSource>();
+        audioSource = GetComponent<AudioSource>();
     }
 
     // Update is called once per frame
@@ -26,9 +26,9 @@ public class EnemyDamage : MonoBehaviour
         {
             life --;
 
-            if(!ad.isPlaying)
+            if(!audioSource.isPlaying)
             {
-                ad.Play();
+                audioSource.Play();
             }
 
             Destroy(Instantiate(hitEffect, collision.transform.position, hitEffect.transform.rotation), 0.25f);
