@@ -31,10 +31,10 @@ public class PlayerController : MonoBehaviour
         if(countTimeShoot >= shootFrequency)
         {
             countTimeShoot = 0;
-            Vector2 valor = new Vector2(Input.GetAxis("Horizontal"), Input.GetAxis("Vertical"));
+            Vector2 value = new Vector2(Input.GetAxis("Horizontal"), Input.GetAxis("Vertical"));
 
-            GameObject bullet = Instantiate(bulletPrefab, transform.position + new Vector3(1, valor.y, 0).normalized, Quaternion.Euler(0, 0, 45 * valor.y));
-            bullet.GetComponent<Bullet>().Go(new Vector2(1, valor.y).normalized, bulletSpeed);
+            GameObject bullet = Instantiate(bulletPrefab, transform.position + new Vector3(1, value.y, 0).normalized, Quaternion.Euler(0, 0, 45 * value.y));
+            bullet.GetComponent<Bullet>().Go(new Vector2(1, value.y).normalized, bulletSpeed);
         }
     }
 
@@ -58,11 +58,11 @@ public class PlayerController : MonoBehaviour
         transform.SetPositionAndRotation(transform.position, Quaternion.Euler(0, 0, 90 + 45 * value.y));
         transform.Translate(value * speed * Time.deltaTime, Space.World);
 
-        float ace = value.x < 0 ? 1 + (value.x / 2) : 1 + (value.x);
+        float acceleration = value.x < 0 ? 1 + (value.x / 2) : 1 + (value.x);
 
         if(anim)
         {
-            anim.SetFloat("Acceleration", ace);
+            anim.SetFloat("Acceleration", acceleration);
         }
     }
 
