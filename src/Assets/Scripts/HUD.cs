@@ -44,9 +44,9 @@ public class HUD : MonoBehaviour
         }
     }
 
-    public void AddScore(int qtd)
+    public void AddScore(int amount)
     {
-        score += qtd;
+        score += amount;
         scoreText.text = score.ToString();
         scoreFinalText.text = score.ToString();
     }
